@@ -1,0 +1,7 @@
+using UnityEngine;
+public class CameraController:MonoBehaviour{
+	[Header("Player Distance")]
+	public float TargetDistance;
+	public float TargetHeight;
+	public float MaxMoveSpeed;
+}

@@ -1,0 +1,4 @@
+using UnityEngine;
+public class MovingPlatform:MonoBehaviour{
+public float Frequency;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+public class Powerup:MonoBehaviour{
+[Header("Settings")]
+public float Effect;
+public float Length;
+}
