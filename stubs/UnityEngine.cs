@@ -69,7 +69,6 @@ public static class Input
 public static class Engine
 {
     public static readonly List<GameObject> Scene = new();
-    private static readonly HashSet<MonoBehaviour> started = new();
     internal static IEnumerable<T> All<T>() => Scene.SelectMany(g => g.components).OfType<T>();
 
     // Start on new behaviours, Update on each, then a step of each coroutine
@@ -77,7 +76,7 @@ public static class Engine
     {
         Time.time += Time.deltaTime = deltaTime;
         var behaviours = All<MonoBehaviour>().ToList();
-        behaviours.Where(started.Add).ToList().ForEach(b => b.Call("Start"));
+        behaviours.FindAll(b => !b.started).ForEach(b => { b.started = true; b.Call("Start"); });
         behaviours.ForEach(b => b.Call("Update"));
         behaviours.ForEach(b => b.routines.RemoveAll(routine => !routine.MoveNext()));
         Input.Pressed.Clear();
@@ -133,6 +132,7 @@ public class Camera : Component { public static Camera main => FindObjectOfType<
 
 public class MonoBehaviour : Component
 {
+    internal bool started;
     internal readonly List<IEnumerator> routines = new();
     internal void Call(string name, params object[] args) => GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(this, args);
 
