@@ -87,9 +87,14 @@ public class Tests
         Play(70, vertical: 1);
         Assert.Null(GameObject.FindObjectOfType<Powerup>());
         Assert.Equal(10, player.JumpVelocity);
-        Play(540);
+
+        // A second pickup while the first lasts
+        Engine.Scene.Add(powerup.gameObject);
+        Play(60, vertical: -1);
+        Play(60, vertical: 1);
+        Play(480);
         Assert.Equal(10, player.JumpVelocity);
-        Play(60);
+        Play(120);
         Assert.Equal(5, player.JumpVelocity);
     }
 }

@@ -30,9 +30,6 @@ public class Powerup : MonoBehaviour
 
     private IEnumerator ApplyEffect(PlayerController pc)
     {
-        // Store original value
-        float originalVelocity = pc.JumpVelocity;
-
         // Apply effect
         pc.JumpVelocity *= Effect;
         float start = Time.time;
@@ -41,7 +38,7 @@ public class Powerup : MonoBehaviour
             // Wait for 1 frame
             yield return null;
         }
-        // Reset value
-        pc.JumpVelocity = originalVelocity;
+        // Undo this effect alone
+        pc.JumpVelocity /= Effect;
     }
 }
