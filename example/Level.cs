@@ -1,7 +1,7 @@
 using System.Reflection;
 using UnityEngine;
 
-// The start: builds the scene's level and plays it
+// Builds the level and plays it
 public static class Level
 {
     public static PlayerController Build()
